@@ -306,8 +306,9 @@ public class InGameUIHandler_Script : MonoBehaviour
         // From here the current level is the next one, which the "next" button then loads through
         // level selection.
         StaticVariable.miCurrentLevel++;
-        // Unlocked level only ever grows; replaying an older level leaves it as it is.
-        if (StaticVariable.miCurrentLevel > StaticVariable.iUnlockedLevel)
+        // Unlocked level only ever grows, up to the last level; replaying an older level leaves it
+        // as it is.
+        if (StaticVariable.miCurrentLevel > StaticVariable.iUnlockedLevel && StaticVariable.miCurrentLevel <= StaticVariable.miTotalLevels)
             StaticVariable.iUnlockedLevel = StaticVariable.miCurrentLevel;
         ShowLevelCompleteDetails();
         StartCoroutine(_LevelCompleted.GetComponent<MenuPageAnimation_Script>().OnEntryAnimation(eGameState.LevelWin));

@@ -460,6 +460,16 @@ public class GameTests
     }
 
     [Fact]
+    public void WinningTheLastLevelUnlocksNoFurther()
+    {
+        StaticVariable.iUnlockedLevel = 15;
+        StartLevel(15);
+        Play("drive", "next");
+        Assert.Equal(15, StaticVariable.iUnlockedLevel);
+        Assert.Equal(eGameState.LevelSelection, StaticVariable.mGameState);
+    }
+
+    [Fact]
     public void ArrivalWinsOnlyWithTheGoalShareOfGoods()
     {
         StartLevel(1);
