@@ -137,6 +137,8 @@ public class InGameUIHandler_Script : MonoBehaviour
                     }
                     else if (BtnName == "retry")
                     {
+                        // The win already moved the current level on; retry replays the level won.
+                        StaticVariable.miCurrentLevel--;
                         StaticVariable.mbFromGameplay = true;
                         StaticVariable.SceneToLoad = "Levelselection";
                         OnNextLoadScene();

@@ -76,7 +76,7 @@ public class SoundsHandler : MonoBehaviour {
 
 		_BGSoundsource.clip = _BGSounds[(int)mSource];
 		_BGSoundsource.Play ();
-		_BGSoundsource.volume = 1f;
+		_BGSoundsource.volume = 0f;
 		BGVolume = 1f;
 		FadeVolumeOfBG (false);
 	}

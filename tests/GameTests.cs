@@ -241,6 +241,10 @@ public class GameTests
         Play("next");
         Assert.Equal(eGameState.LevelSelection, StaticVariable.mGameState);
         Assert.Equal(2, StaticVariable.miCurrentLevel);
+        StartLevel(1);
+        Play("drive", "retry");
+        Assert.Equal(eGameState.Upgrades, StaticVariable.mGameState);
+        Assert.Equal(1, StaticVariable.miCurrentLevel);
     }
 
     [Fact]
