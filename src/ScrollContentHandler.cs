@@ -27,7 +27,7 @@ public class ScrollContentHandler : MonoBehaviour
         unlockedLvls = StaticVariable.iUnlockedLevel;
         Canvas.ForceUpdateCanvases();
 
-        _contentRect.anchoredPosition = (Vector2)_scrRect.transform.InverseTransformPoint(_contentRect.position) - (Vector2)_scrRect.transform.InverseTransformPoint(mg_Levelobj[unlockedLvls - 1].transform.position);
+        _contentRect.anchoredPosition = _scrRect.transform.InverseTransformPoint(_contentRect.position) - _scrRect.transform.InverseTransformPoint(mg_Levelobj[unlockedLvls - 1].transform.position);
     }
 
 }
