@@ -434,14 +434,12 @@ public class LevelSelectionHandler_Script : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// i / 15 is integer division done before the cast. Levels 1 to 14 give 0 and level 15 gives 1,
-	/// so x is 0 or 100.
+	/// The unlocked level over the total is integer division: levels 1 to 14 give 0 and level 15
+	/// gives 1, so x is 0 or 100.
 	/// </summary>
 	void OnenablechangeScroll()
 	{
-		float szscroll = 1;
-		int i = StaticVariable.iUnlockedLevel;
-		szscroll = (float)(i / 15);
+		float szscroll = StaticVariable.iUnlockedLevel / StaticVariable.miTotalLevels;
 
 		if (_ScrollView) {
 			(_ScrollView.GetComponent<ScrollRect> ()).content.anchoredPosition = new Vector2 (100f * szscroll, (_ScrollView.GetComponent<ScrollRect> ()).content.anchoredPosition.y); 
